@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -149,9 +150,12 @@ namespace UnityEngine
         public string error { get; private set; }
         public Texture2D textureNonReadable { get; private set; }
         public bool isDone => task.IsCompleted;
+        /// <summary>Requests still out; while any is, frames keep real time, as on a phone.</summary>
+        internal static int pending;
 
         public WWW(string url)
         {
+            Interlocked.Increment(ref pending);
             task = Task.Run(async () =>
             {
                 try
@@ -164,6 +168,7 @@ namespace UnityEngine
                     textureNonReadable = new Texture2D(url) { bytes = bytes };
                 }
                 catch (Exception e) { error = e.Message; }
+                finally { Interlocked.Decrement(ref pending); }
             });
         }
     }

@@ -34,7 +34,8 @@ namespace UnityEngine.UI
         public bool Press()
         {
             if (!isActiveAndEnabled) return false;
-            onClick?.Invoke();
+            try { onClick?.Invoke(); }
+            catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + " (" + e.StackTrace?.Split('\n')[0].Trim() + ")"); }
             return true;
         }
     }
