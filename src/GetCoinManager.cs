@@ -124,8 +124,8 @@ public class GetCoinManager : MonoBehaviour
 
 	IEnumerator CoinAnim()
 	{
-		// With no saved COIN key, the balance starts at 1000.
-		int coin = PlayerPrefs.GetInt("COIN", 1000);
+		// With no saved COIN key, the balance starts at 2000, as in Title and PlayerSelect.
+		int coin = PlayerPrefs.GetInt("COIN", 2000);
 
 		// The balance is saved before the animation, so stopping the coroutine early still keeps
 		// the reward.

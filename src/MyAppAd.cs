@@ -30,11 +30,11 @@ public class MyAppAd : MonoBehaviour
         WWW wwwText;
         if (Application.systemLanguage == SystemLanguage.Japanese)
         {
-            wwwText = new WWW("http://ads.example/myAppAd/pushHandsAd");
+            wwwText = new WWW("http://ads.example/myAppAd/pushHandsAd?lang=ja");
         }
         else
         {
-            wwwText = new WWW("http://ads.example/myAppAd/pushHandsAd?lang=ja");
+            wwwText = new WWW("http://ads.example/myAppAd/pushHandsAd");
         }
 
         yield return wwwText;

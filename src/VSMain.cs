@@ -4,8 +4,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Match flow. startFlag gates all input and the fighters' drift. The points and round count are
-/// static so they survive the scene reload between rounds, and they are reset only when a match
-/// ends.
+/// static so they survive the scene reload between rounds, and they are reset when a match ends
+/// or is left.
 /// </summary>
 public class VSMain : MonoBehaviour
 {
@@ -54,6 +54,8 @@ public class VSMain : MonoBehaviour
         roundCount++;
 
         startFlag = false;
+        VSPlayerHand.JudgeCountP = 0;
+        VSEnemyHand.JudgeCountE = 0;
         StartCoroutine("RoundText");
         GameObject.Find("HomeBGM").GetComponent<AudioSource>().enabled = false;
         GameObject.Find("BattleBGM1").GetComponent<AudioSource>().enabled = true;
@@ -259,6 +261,10 @@ public class VSMain : MonoBehaviour
 
         //フェードアウトしながらタイトル画面に戻る
         FadeManager.Instance.LoadLevel("Title", 0.3f);
+
+        player1Point = 0;
+        player2Point = 0;
+        roundCount = 0;
     }
 
     /// <summary>
@@ -326,8 +332,6 @@ public class VSMain : MonoBehaviour
             
         }
 
-        // The counts are reset here rather than in Start, so they are cleared only after a
-        // time-up.
         VSPlayerHand.JudgeCountP = 0;
         VSEnemyHand.JudgeCountE = 0;
     }
