@@ -7,17 +7,6 @@ using Xunit;
 
 public class BattleTests : GameTest
 {
-    /// <summary>Taps the button every 0.4 s while it is there, until the condition holds.</summary>
-    protected static bool Fight(string button, Func<bool> until, float seconds)
-    {
-        int frame = 0;
-        return Until(() =>
-        {
-            if (frame++ % 24 == 0 && Tappable(button)) Tap(button);
-            return until();
-        }, seconds);
-    }
-
     static EnemyHand Opponent => Find("Ehand").GetComponent<EnemyHand>();
 
     [Fact]

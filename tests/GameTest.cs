@@ -31,6 +31,8 @@ public abstract class GameTest
         global::Main.player1Point = global::Main.player2Point = global::Main.roundCount = 0;
         VSMain.player1Point = VSMain.player2Point = VSMain.roundCount = 0;
         VSPlayerHand.JudgeCountP = VSEnemyHand.JudgeCountE = 0;
+        PlayerHand.atkPower = EnemyHand.atkPower = VSPlayerHand.atkPower = VSEnemyHand.atkPower = 1f;
+        PlayerHand.attacking = EnemyHand.attacking = VSPlayerHand.attacking = VSEnemyHand.attacking = false;
         PlayerSelect.fromScene = PlayerSelect.selectedPlayer = PlayerSelect.selectedP1Num = PlayerSelect.selectedP2Num = 0;
         SetStatic(typeof(PlayerSelect), "p1SelectedFlag", false);
         SetStatic(typeof(MyAppAd), "OpenedAdFlag", false);
@@ -92,5 +94,16 @@ public abstract class GameTest
             Engine.Step();
         }
         return condition();
+    }
+
+    /// <summary>Taps the button every 0.4 s while it is there, until the condition holds.</summary>
+    protected static bool Fight(string button, Func<bool> until, float seconds)
+    {
+        int frame = 0;
+        return Until(() =>
+        {
+            if (frame++ % 24 == 0 && Tappable(button)) Tap(button);
+            return until();
+        }, seconds);
     }
 }
