@@ -181,7 +181,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started because the the game object '" + gameObject.name + "' is inactive!");
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started because the game object '" + gameObject.name + "' is inactive!");
                 return null;
             }
             var e = Engine.Call(this, methodName, value) as IEnumerator;
