@@ -237,13 +237,19 @@ public static class Scenes
 
     static T Hand<T>(GameObject[] parts, params (string, object)[] given) where T : Component, new() =>
         Wire(parts[5].AddComponent<T>(), given.Concat(new (string, object)[] {
-            ("player", parts[0]), ("foot", parts[1]), ("body", parts[2]), ("zyouwan", parts[3]), ("zenwan", parts[4]) }).ToArray());
+            ("player", parts[0]), ("foot", parts[1]), ("body", parts[2]), ("zyouwan", parts[3]), ("zenwan", parts[4]),
+            ("counterText", Txt(parts[0].name + "CounterText", "Counter!", active: false)) }).ToArray());
 
     static GameObject Piece<T>(string name) where T : Component, new()
     {
         var go = Img(name);
         go.AddComponent<T>();
         return go.ToAsset();
+    }
+
+    static void Fireworks()
+    {
+        for (int i = 0; i < 3; i++) Piece<DestroyObj>("Hanabi" + i).GetComponent<DestroyObj>().timer = 1.5f;
     }
 
     /// <summary>The battle scenes' texts, HUD, buttons and modals, named after VSMain's and Main's fields.</summary>
@@ -277,9 +283,9 @@ public static class Scenes
         var stage = Obj("Stage");
         var p = Fighter("Player", "Phand", stage, 1);
         var e = Fighter("Enemy", "Ehand", stage, -1);
-        var ph = Hand<PlayerHand>(p, ("MainObject", ob), ("counterText", Txt("PlayerCounterText", "Counter!", active: false)),
+        var ph = Hand<PlayerHand>(p, ("MainObject", ob),
             ("p2WinIcon", new[] { built["winWrap2"], built["winWrap3"] }));
-        var eh = Hand<EnemyHand>(e, ("MainObject", ob), ("counterText", Txt("EnemyCounterText", "Counter!", active: false)),
+        Hand<EnemyHand>(e, ("MainObject", ob),
             ("p1WinIcon", new[] { built["winWrap0"], built["winWrap1"] }), ("playerBody", p[2]));
         Btn("AtkBtn", ph.PushAtkBtn, built["gameBtns"]);
         Btn("DogBtn", ph.PushAvoidBtn, built["gameBtns"]);
@@ -293,7 +299,7 @@ public static class Scenes
         Battle(6, vs.PushPauseBtn, vs.PushReStartBtn, vs.PushPreExitBtn, vs.PushExitBtn);
         ob.AddComponent<AudioSource>();
         Wire(ob.AddComponent<ConfettiManager>(), ("confetti", Piece<VSKami>("VSKami")));
-        for (int i = 0; i < 3; i++) Piece<DestroyObj>("Hanabi" + i).GetComponent<DestroyObj>().timer = 1.5f;
+        Fireworks();
         Img("dodais");
         Img("blackPanel", active: false);
         // The whole stage is turned 90°: player 1 below, player 2 above, for two players on one phone.
@@ -302,9 +308,9 @@ public static class Scenes
         var p = Fighter("Player1", "Phand", stage, 1);
         var e = Fighter("Player2", "Ehand", stage, -1);
         // winWrap 0, 1 and 4 are player 1's points; 2, 3 and 5 player 2's.
-        var ph = Hand<VSPlayerHand>(p, ("MainObject", ob), ("counterText", Txt("Player1CounterText", "Counter!", active: false)),
+        var ph = Hand<VSPlayerHand>(p, ("MainObject", ob),
             ("p2WinIcon", new[] { built["winWrap2"], built["winWrap3"], built["winWrap5"] }));
-        var eh = Hand<VSEnemyHand>(e, ("MainObject", ob), ("counterText", Txt("Player2CounterText", "Counter!", active: false)),
+        var eh = Hand<VSEnemyHand>(e, ("MainObject", ob),
             ("p1WinIcon", new[] { built["winWrap0"], built["winWrap1"], built["winWrap4"] }));
         Btn("P1AtkBtn", ph.PushAtkBtn, built["gameBtns"]);
         Btn("P1DogBtn", ph.PushAvoidBtn, built["gameBtns"]);
@@ -322,12 +328,12 @@ public static class Scenes
         Txt("DogTapIcon", "Tap!", active: false);
         Obj("TutoWrap", active: false);
         Btn("GameStartBtn", tutorial.GameStart, active: false, enabled: false);
-        for (int i = 0; i < 3; i++) Piece<DestroyObj>("Hanabi" + i).GetComponent<DestroyObj>().timer = 1.5f;
+        Fireworks();
         var stage = Obj("Stage");
         var p = Fighter("Player", "Phand", stage, 1);
         var e = Fighter("Enemy", "Ehand", stage, -1);
-        var ph = Hand<TutoPlayerHand>(p, ("counterText", Txt("PlayerCounterText", "Counter!", active: false)), ("enemyhand", e[5]));
-        Hand<TutoEnemyHand>(e, ("counterText", Txt("EnemyCounterText", "Counter!", active: false)));
+        var ph = Hand<TutoPlayerHand>(p, ("enemyhand", e[5]));
+        Hand<TutoEnemyHand>(e);
         Btn("AtkBtn", ph.PushAtkBtn, enabled: false);
         Btn("DogBtn", ph.PushAvoidBtn, enabled: false);
         Wire(tutorial);
