@@ -35,7 +35,7 @@ namespace UnityEngine.UI
         {
             if (!isActiveAndEnabled) return false;
             try { onClick?.Invoke(); }
-            catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + " (" + e.StackTrace?.Split('\n')[0].Trim() + ")"); }
+            catch (Exception e) { Engine.Report(e, this, "onClick"); }
             return true;
         }
     }
