@@ -20,8 +20,9 @@ public class GetCoinManager : MonoBehaviour
 	public GameObject GetCoinBtn;
 	public GameObject GetCoinText;
 	/// <summary>
-	/// The realtimeSinceStartup value at the last pause. On the first Start it is still 0, so the
-	/// whole time since launch is subtracted.
+	/// The realtimeSinceStartup value at the last counted frame or pause, so Start subtracts only the
+	/// time spent away from this scene. On the first Start it is still 0, so the whole time since
+	/// launch is subtracted.
 	/// </summary>
 	public static float outTime;
 
@@ -41,6 +42,7 @@ public class GetCoinManager : MonoBehaviour
 	void Update()
 	{
 		keikaTime -= Time.deltaTime;
+		outTime = Time.realtimeSinceStartup;
 
 		// The button is enabled only while an ad is ready. If none is ready, it keeps its last
 		// state.

@@ -21,7 +21,7 @@ public class InsteManager : MonoBehaviour
     public void RequestInterstitial()
     {
         //広告ID
-        string adUnitId = Android_Interstitial;
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? ios_Interstitial : Android_Interstitial;
 
         //広告InterstitialAdのインスタンスを作る
         this.interstitial = new InterstitialAd(adUnitId);

@@ -38,6 +38,10 @@ public class MyAppAd : MonoBehaviour
         }
 
         yield return wwwText;
+        if (wwwText.error != null)
+        {
+            yield break;
+        }
 
         var jsnObj = Json.Deserialize(wwwText.text) as Dictionary<string, object>;
         bool adKey = Convert.ToBoolean(jsnObj["adKey"]);
@@ -66,7 +70,7 @@ public class MyAppAd : MonoBehaviour
 
     public void PushMyAppAd()
     {
-        Application.OpenURL(androidUrl);
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? iosUrl : androidUrl);
         ModalPanel.SetActive(false);
         OpenedAdFlag = true;
     }
@@ -81,6 +85,10 @@ public class MyAppAd : MonoBehaviour
         WWW wwwText = new WWW("http://ads.example/myAppAd/pushHandsIconAd");
 
         yield return wwwText;
+        if (wwwText.error != null)
+        {
+            yield break;
+        }
 
         var jsnObj = Json.Deserialize(wwwText.text) as Dictionary<string, object>;
         bool iconKey = Convert.ToBoolean(jsnObj["iconKey"]);
@@ -123,6 +131,6 @@ public class MyAppAd : MonoBehaviour
     }
     public void PushMyAppIconAd(int key)
     {
-        Application.OpenURL(iconAndroidUrl[key]);
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? iconIosUrl[key] : iconAndroidUrl[key]);
     }
 }

@@ -294,7 +294,7 @@ public class PlayerHand : MonoBehaviour
         switch (PlayerSelect.selectedPlayer)
         {
             case 0:
-
+                atkPower = 1.0f;
                 break;
             case 1:
                 rightRotateSpeed = 0.2f;

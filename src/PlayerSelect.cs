@@ -61,10 +61,10 @@ public class PlayerSelect : MonoBehaviour {
 				TitleText.GetComponent<Text> ().color = new Color (50 / 255f, 125 / 255f, 1f, 1f);
 				PleaseSelectText.GetComponent<Text> ().color = new Color (50 / 255f, 125 / 255f, 1f, 1f);
 			}
-			// In VS the lock over fighter 7 is shown and the icon is moved left with the others
-			// below, so fighter 7 is not offered for purchase in this mode.
-			playerLockIcon [6].SetActive (true);//terry
-			playerIcon [7].SetActive (true);//steve
+			// In VS fighter 7 and its lock are hidden and the icons below are moved left, so
+			// fighter 7 is neither offered for purchase nor picked in this mode.
+			playerLockIcon [6].SetActive (false);//terry
+			playerIcon [7].SetActive (false);//steve
 			//左にずらす
 			playerIcon [4].transform.position = new Vector3 (playerIcon [0].transform.position.x, playerIcon [4].transform.position.y,0);
 			playerIcon [5].transform.position = new Vector3 (playerIcon [1].transform.position.x, playerIcon [5].transform.position.y,0);

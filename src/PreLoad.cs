@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Boot object kept across scenes; it credits the time spent away to the coin timer and records the
@@ -11,9 +12,13 @@ public class PreLoad : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		DontDestroyOnLoad (this);
-		// With no saved time the default is now, so the first launch credits zero seconds.
+		// With no saved time (or one that does not read) the time is now, so the launch credits
+		// zero seconds.
 		string timeStr = PlayerPrefs.GetString ("LASTTIME", DateTime.Now.ToString ());
-		DateTime lastTime = DateTime.Parse (timeStr);
+		DateTime lastTime;
+		if (!DateTime.TryParse (timeStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out lastTime)) {
+			lastTime = DateTime.Now;
+		}
 		TimeSpan elapsTime = DateTime.Now - lastTime;
 		double elapsSec = elapsTime.TotalSeconds;
 		// Lowers the remaining wait by the seconds away; e.g. 90 s left and 60 s away leaves 30 s.
@@ -30,9 +35,9 @@ public class PreLoad : MonoBehaviour {
 	void OnApplicationPause (bool pauseStatus) {
 		if (pauseStatus) {//停止
 			DateTime d = DateTime.Now;
-			// Saved as local-format text and read back with DateTime.Parse, so save and load must
-			// use the same culture.
-			PlayerPrefs.SetString ("LASTTIME", d.ToString ());//時間保存
+			// Saved in the invariant culture's format, so a change of device language between a
+			// pause and the next launch still reads it back.
+			PlayerPrefs.SetString ("LASTTIME", d.ToString (CultureInfo.InvariantCulture));//時間保存
 		} else {//再開
 		}
 	}

@@ -358,15 +358,16 @@ public class VSEnemyHand : MonoBehaviour
     }
 
     /// <summary>
-    /// Per-opponent tuning; case 0 keeps the field defaults. atkPower is static and is read by
-    /// VSPlayerHand to size this fighter's hits. It is only reset here, so a number outside these
-    /// cases keeps whatever value was last set. atk0 defaults to 0.
+    /// Per-opponent tuning; case 0 keeps the field defaults and sets atkPower back to 1. atkPower is
+    /// static and is read by VSPlayerHand to size this fighter's hits. It is only reset here, so a
+    /// number outside these cases keeps whatever value was last set. atk0 defaults to 0.
     /// </summary>
     void EnemyParams()
     {
         switch (p2Num)
         {
             case 0:
+                atkPower = 1;
                 break;
             
             case 1:

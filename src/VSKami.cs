@@ -63,5 +63,9 @@ public class VSKami : MonoBehaviour {
         transform.Rotate(new Vector3(x, y, z));
 
         transform.position = new Vector3(transform.position.x + rndX, transform.position.y - rndY, 0);
+        if (transform.position.y < destroyPos.y)
+        {
+            Destroy(this.gameObject);
+        }
     }
 }

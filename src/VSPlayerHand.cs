@@ -350,10 +350,10 @@ public class VSPlayerHand : MonoBehaviour
 	{
 		switch(p1Num)
 		{
-			// Character 0 keeps the field initializers. atk0 then stays 0, and atkPower stays at
-			// whatever value it already had, because a static field is not reset on a scene
-			// reload.
+			// Character 0 keeps the field initializers, so atk0 stays 0. atkPower is static and
+			// is not reset on a scene reload, so it is set back to its default here.
 			case 0:
+				atkPower = 1f;
 				break;
 
 			// 男子生徒A

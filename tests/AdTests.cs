@@ -46,6 +46,16 @@ public class AdTests : GameTest
     }
 
     [Fact]
+    public void On_iOS_the_ads_open_their_iOS_store_pages()
+    {
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Boot();
+        Assert.True(Until(() => Shown("IconRawImg0") && Shown("PromoModal"), 30));
+        Tap("IconRawImg0", "RawImg");
+        Assert.Contains("[url] https://apps.example/ios/icon-app-0\n[url] https://apps.example/ios/promo-app\n", Printed);
+    }
+
+    [Fact]
     public void Japanese_systems_get_the_Japanese_promo()
     {
         Application.systemLanguage = SystemLanguage.Japanese;
@@ -70,7 +80,7 @@ public class AdTests : GameTest
     {
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
         Boot();
-        Assert.True(Until(() => Printed.Contains("[error]"), 30));
+        Wait(3);
         Assert.False(Shown("IconRawImg0") || Shown("PromoModal"));
         Tap("StoryBtn");
         Wait(0.5f);

@@ -91,7 +91,11 @@ public class BattleTests : GameTest
     [Fact]
     public void A_strike_into_the_opponents_opening_is_a_counter_and_pushes_further()
     {
+        PlayerSelect.selectedPlayer = 3;
         Enter("Main");
+        PlayerSelect.selectedPlayer = 0;
+        Enter("Main");
+        Assert.Equal(1f, PlayerHand.atkPower);
         var enemy = Opponent;
         enemy.enabled = false;
         Wait(3);
@@ -157,7 +161,11 @@ public class BattleTests : GameTest
         ads.ShowInste();
         ads.InsteDestroy();
         ads.ShowInste();
-        Assert.Equal(2, Regex.Matches(Printed, "Interstitial ad .* shown").Count);
+        Assert.Equal(2, Regex.Matches(Printed, "Interstitial ad 'android-interstitial' shown").Count);
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Enter("Main");
+        Find("InsteManager").GetComponent<InsteManager>().ShowInste();
+        Assert.Contains("Interstitial ad 'ios-interstitial' shown", Printed);
     }
 
     [Fact]

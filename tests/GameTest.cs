@@ -25,6 +25,7 @@ public abstract class GameTest
         PlayerPrefs.DeleteAll();
         Application.systemLanguage = SystemLanguage.English;
         Application.version = "1.0";
+        Application.platform = RuntimePlatform.Android;
         UnityEngine.Random.InitState(7);
         global::Main.stageCount = 1;
         global::Main.score = global::Main.stageTimeScore = global::Main.stageTeqScore = 0;

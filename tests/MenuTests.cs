@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -17,6 +18,21 @@ public class MenuTests : GameTest
         Assert.InRange(GetCoinManager.keikaTime, 117f, 121f);
         Engine.Pause(true);
         Assert.InRange((DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("LASTTIME"))).TotalSeconds, 0, 5);
+        // A time saved under one device language is read under another, and one saved in a
+        // language's own format by an earlier version credits nothing but opens the title.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Engine.Pause(true);
+        Engine.Pause(false);
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        System.Threading.Thread.Sleep(2000);
+        GetCoinManager.keikaTime = 180f;
+        Boot();
+        Assert.Equal("Title", Engine.SceneName);
+        Assert.InRange(GetCoinManager.keikaTime, 175.5f, 178f);
+        PlayerPrefs.SetString("LASTTIME", DateTime.Now.AddSeconds(-60).ToString(new CultureInfo("de-DE")));
+        Boot();
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Assert.Equal("Title", Engine.SceneName);
     }
 
     [Fact]
@@ -131,5 +147,15 @@ public class MenuTests : GameTest
         Tap("GetCoinBtn");
         Wait(2);
         Assert.Equal(("2200", "2:58"), (TextOf("CoinText"), TextOf("GetCoinText")));
+        // Time counted on the title while the resume question is open is not counted again.
+        PlayerPrefs.SetInt("STAGECOUNT", 3);
+        float left = GetCoinManager.keikaTime;
+        Tap("StoryBtn");
+        Wait(30);
+        Tap("NoBtn");
+        Wait(0.5f);
+        Tap("BackBtn");
+        Wait(0.5f);
+        Assert.InRange(left - GetCoinManager.keikaTime, 30f, 32f);
     }
 }

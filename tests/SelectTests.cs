@@ -63,6 +63,7 @@ public class SelectTests : GameTest
         Boot();
         Tap("VSBtn");
         Wait(0.5f);
+        Assert.False(Shown("playerIcon7") || Shown("playerLockIcon6"));
         Tap("playerIcon2", "playerIcon2");
         Wait(0.6f);
         Assert.Equal("Player 2 Select", TextOf("TitleText"));

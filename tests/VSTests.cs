@@ -37,11 +37,15 @@ public class VSTests : GameTest
         VSMain.player1Point = 2;
         VSMain.player2Point = 1;
         VSMain.roundCount = 3;
+        PlayerSelect.selectedP1Num = PlayerSelect.selectedP2Num = 3;
         Enter("VSMode");
         Wait(3);
         Tap("pauseBtn", "PreExitBtn", "ExitBtn");
         Wait(0.5f);
         Assert.Equal("Title", Engine.SceneName);
         Assert.Equal((0, 0, 0), (VSMain.player1Point, VSMain.player2Point, VSMain.roundCount));
+        PlayerSelect.selectedP1Num = PlayerSelect.selectedP2Num = 0;
+        Enter("VSMode");
+        Assert.Equal((1f, 1f), (VSPlayerHand.atkPower, VSEnemyHand.atkPower));
     }
 }

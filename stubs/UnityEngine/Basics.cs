@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's value types, services and plain components (Vector2/3, Color,
 // Time, Random, PlayerPrefs, Application, Debug, Camera, WWW, audio, sprites, colliders, Animator):
-// only what the game's scripts use, plus the settings the host gives (language, version, prefs file).
+// only what the game's scripts use, plus the settings the host gives (language, version, prefs file)
+// and the platform that the tests set.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -80,11 +81,13 @@ namespace UnityEngine
     }
 
     public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, Unknown }
+    public enum RuntimePlatform { Android, IPhonePlayer }
 
     public static class Application
     {
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static string version = "1.0";
+        public static RuntimePlatform platform = RuntimePlatform.Android;
         public static void OpenURL(string url) => Console.WriteLine("[url] " + url);
     }
 
