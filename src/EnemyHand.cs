@@ -291,8 +291,7 @@ public class EnemyHand : MonoBehaviour {
 				p1WinnerText.SetActive (false);
 				MainObject.GetComponent<Main> ().StartCoroutine ("GetPoint2", 1);
 			}else{//勝敗がつかない時（つまり、1P目）
-				GameObject instances = GameObject.Find("InsteManager");
-				instances.GetComponent<InsteManager>().InsteDestroy();
+				GameObject.Find("InsteManager").GetComponent<InsteManager>().InsteDestroy();
 				FadeManager.Instance.LoadLevel ("Main", 0.2f);
 			}
 		}

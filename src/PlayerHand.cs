@@ -251,8 +251,7 @@ public class PlayerHand : MonoBehaviour
             }
             else{
                 //シーン遷移前に広告アイコンのprefabを削除する
-                GameObject InsteManager = GameObject.Find("InsteManager");
-                InsteManager.GetComponent<InsteManager>().InsteDestroy();
+                GameObject.Find("InsteManager").GetComponent<InsteManager>().InsteDestroy();
 
                 FadeManager.Instance.LoadLevel("Main", 0.2f);
             }
