@@ -236,10 +236,10 @@ public class Main : MonoBehaviour
     {
         Time.timeScale = 1;
 
-        GameObject bansel = GameObject.Find("BannerManager");
-        if (bansel != null)
+        GameObject bm = GameObject.Find("BannerManager");
+        if (bm != null)
         {
-            bansel.GetComponent<BannerManager>().BannerBtn(0);
+            bm.GetComponent<BannerManager>().BannerBtn(0);
         }
 
         FadeManager.Instance.LoadLevel("Title", 0.3f);

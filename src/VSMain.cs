@@ -177,10 +177,10 @@ public class VSMain : MonoBehaviour
      
         gameBtns.SetActive(false);
 
-        GameObject bansel = GameObject.Find("BannerManager");
-        if (bansel != null)
+        GameObject bm = GameObject.Find("BannerManager");
+        if (bm != null)
         {
-            bansel.GetComponent<BannerManager>().BannerBtn(0);
+            bm.GetComponent<BannerManager>().BannerBtn(0);
         }
         FadeManager.Instance.LoadLevel("PlayerSelect", 0.3f);
 
@@ -253,10 +253,10 @@ public class VSMain : MonoBehaviour
         Time.timeScale = 1;
 
         //Banner 非表示
-        GameObject bansel = GameObject.Find("BannerManager");
-        if (bansel != null)
+        GameObject bm = GameObject.Find("BannerManager");
+        if (bm != null)
         {
-            bansel.GetComponent<BannerManager>().BannerBtn(0);
+            bm.GetComponent<BannerManager>().BannerBtn(0);
         }
 
         //フェードアウトしながらタイトル画面に戻る
