@@ -63,8 +63,8 @@ public class PlayerSelect : MonoBehaviour {
 			}
 			// In VS fighter 7 and its lock are hidden and the icons below are moved left, so
 			// fighter 7 is neither offered for purchase nor picked in this mode.
-			playerLockIcon [6].SetActive (false);//terry
-			playerIcon [7].SetActive (false);//steve
+			playerLockIcon [6].SetActive (false);//alex
+			playerIcon [7].SetActive (false);//alex
 			//左にずらす
 			playerIcon [4].transform.position = new Vector3 (playerIcon [0].transform.position.x, playerIcon [4].transform.position.y,0);
 			playerIcon [5].transform.position = new Vector3 (playerIcon [1].transform.position.x, playerIcon [5].transform.position.y,0);
